@@ -57,10 +57,8 @@ public class Main
             checksum = 34;
             // Zero-filled padding. The header writes only its first 42 bytes.
             unknownArray = new byte[_EMPTY_ARRAY_SIZE + 1];
-            // Eight name bytes plus one spare. A name longer than 9 characters throws
-            // IndexOutOfRangeException, and one of exactly 9 has its last character counted in the
-            // checksum but never written.
-            varName = new byte[9];
+            // Eight name bytes. A name longer than 8 characters throws IndexOutOfRangeException.
+            varName = new byte[8];
             // The checksum is a 16-bit sum of every byte after the data-section length word. It
             // starts at 34, which covers the fixed bytes 13 and 21, and adds the name bytes here
             // because the name is written later.
