@@ -9,6 +9,9 @@ namespace To8XV
 
 public class MainTests
 {
+    // 300 bytes of 255: their sum alone passes 65535, so the checksum wraps.
+    private static readonly byte[] _data = Enumerable.Repeat((byte) 255, 300).ToArray();
+
     // Runs the program in a new temporary current folder and returns its exit code and output.
     private static int _Run(out string output, out string folder, params string[] args)
     {
@@ -24,7 +27,7 @@ public class MainTests
             Environment.ExitCode = 0;
             if (args.Length == 2)
             {
-                File.WriteAllBytes("data.bin", Enumerable.Repeat((byte) 255, 300).ToArray());
+                File.WriteAllBytes("data.bin", _data);
             }
             Main.Run(args);
             return Environment.ExitCode;
@@ -55,7 +58,7 @@ public class MainTests
             .Concat(new byte[] { 63, 1, 13, 0, 46, 1, 21 })
             .Concat(Encoding.ASCII.GetBytes("MYTEST\0\0"))
             .Concat(new byte[] { 0, 0, 46, 1, 44, 1 })
-            .Concat(Enumerable.Repeat((byte) 255, 300))
+            .Concat(_data)
             .Concat(new byte[] { 0x67, 0x2D })
             .ToArray();
         Assert.Equal(expected, File.ReadAllBytes(Path.Combine(folder, "mytest.8xv")));
