@@ -34,7 +34,7 @@ public class Main
         FileInfo binFileInfo;
         byte[] binFileData;
         byte[] varName;
-        FileStream convertedFile;
+        FileStream convertedFile = null;
         byte[] temp;
         int i;
         int tempB;
@@ -129,8 +129,13 @@ public class Main
         }
         catch (Exception ex)
         {
-            // Any I/O, overflow or name-length failure lands here and sets exit code 2. The output
-            // file may be left partly written.
+            // Any I/O, overflow or name-length failure lands here and sets exit code 2. A partly
+            // written output file is closed and deleted.
+            if (convertedFile != null)
+            {
+                convertedFile.Close();
+                File.Delete(convertedFile.Name);
+            }
             _DisplayUsage(_UNKNOWN_EXCEPTION, ex.Message);
         }
     }
