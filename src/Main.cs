@@ -28,7 +28,7 @@ public class Main
         }
 
         ushort checksum;
-        ushort headerChecksum;
+        ushort dataSectionLength;
         byte[] unknownArray;
         FileStream binFile;
         FileInfo binFileInfo;
@@ -73,13 +73,13 @@ public class Main
             // Declared data-section length: the 13-byte variable header plus the two length words,
             // the data and its two-byte checksum. For a 100-byte input this gives 119. It is cast
             // to ushort, so inputs near 64 KB make Convert.ToUInt16 throw an OverflowException.
-            headerChecksum = Convert.ToUInt16(binFileInfo.Length + 13 + 2 + 2 + 2);
+            dataSectionLength = Convert.ToUInt16(binFileInfo.Length + 13 + 2 + 2 + 2);
 
             // Write the 8XV header
             convertedFile.Write(Encoding.ASCII.GetBytes("**TI83F*"), 0, 8);
             convertedFile.Write(new byte[] { (byte) 26, (byte) 10, (byte) 0 }, 0, 3);
             convertedFile.Write(unknownArray, 0, 42);
-            convertedFile.Write(BitConverter.GetBytes(headerChecksum), 0, 2);
+            convertedFile.Write(BitConverter.GetBytes(dataSectionLength), 0, 2);
             convertedFile.Write(new byte[] { (byte) 13, (byte) 0 }, 0, 2);
 
             // Write length of data + 2 counts twice
