@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using Microsoft.VisualBasic.CompilerServices;
 
 namespace To8XV
 {
@@ -66,7 +65,7 @@ public class Main
             {
                 // Upper-cases the name. A non-ASCII character becomes '?' through the ASCII
                 // encoding.
-                varName[i] = Convert.ToByte(Encoding.ASCII.GetBytes(Conversions.ToString(args[1].ToUpper()[i]))[0]);
+                varName[i] = Encoding.ASCII.GetBytes(args[1].ToUpper()[i].ToString())[0];
                 checksum = Convert.ToUInt16((checksum + varName[i]) & 0xFFFF);
             }
 
@@ -77,10 +76,10 @@ public class Main
 
             // Write the 8XV header
             convertedFile.Write(Encoding.ASCII.GetBytes("**TI83F*"), 0, 8);
-            convertedFile.Write(new byte[] { (byte) 26, (byte) 10, (byte) 0 }, 0, 3);
+            convertedFile.Write(new byte[] { 26, 10, 0 }, 0, 3);
             convertedFile.Write(unknownArray, 0, 42);
             convertedFile.Write(BitConverter.GetBytes(dataSectionLength), 0, 2);
-            convertedFile.Write(new byte[] { (byte) 13, (byte) 0 }, 0, 2);
+            convertedFile.Write(new byte[] { 13, 0 }, 0, 2);
 
             // Write length of data + 2 counts twice
             temp = BitConverter.GetBytes(Convert.ToUInt16(binFileInfo.Length + 2));
@@ -91,14 +90,14 @@ public class Main
             convertedFile.Write(temp, 0, 2);
 
             // AppVariable type id
-            convertedFile.WriteByte((byte) 21);
+            convertedFile.WriteByte(21);
 
             // Write variable name
             convertedFile.Write(varName, 0, 8);
 
             // Write the unknowns
-            convertedFile.WriteByte((byte)(0));
-            convertedFile.WriteByte((byte)(0));
+            convertedFile.WriteByte(0);
+            convertedFile.WriteByte(0);
 
             // Write length of data + 2 counts twice
             temp = BitConverter.GetBytes(Convert.ToUInt16(binFileInfo.Length + 2));
